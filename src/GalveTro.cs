@@ -118,13 +118,12 @@ namespace WelvoDex
         }
         private static void LoadPC(string filename)
         {
-            string codeBase = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            codeBase = codeBase.Remove(0, 6);
+            string codeBase = AppContext.BaseDirectory;
 
-            if (File.Exists(codeBase+"\\"+filename))
+            if (File.Exists(Path.Combine(codeBase, filename)))
             {
                 XmlTextReader temp;
-                temp = new XmlTextReader(codeBase + "\\" + filename);
+                temp = new XmlTextReader(Path.Combine(codeBase, filename));
 
                 getValue(temp);
                 temp.Read();
@@ -210,10 +209,9 @@ namespace WelvoDex
         private static void SavePC(string filename)
         {
             
-            string codeBase = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            codeBase = codeBase.Remove(0, 6);
+            string codeBase = AppContext.BaseDirectory;
             
-            XmlTextWriter x1 = new XmlTextWriter(codeBase+"\\"+filename, null);
+            XmlTextWriter x1 = new XmlTextWriter(Path.Combine(codeBase, filename), null);
             
 
             x1.WriteStartDocument();
@@ -281,9 +279,8 @@ namespace WelvoDex
         public static bool AddScorePC(double Punti, string username, string modalita, string world, string level)
         {
             bool retValue = true;
-            string codeBase = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            codeBase = codeBase.Remove(0, 6);
-            codeBase = codeBase + "\\Scores.ini";
+            string codeBase = AppContext.BaseDirectory;
+            codeBase = Path.Combine(codeBase, "Scores.ini");
 
 
 
@@ -473,9 +470,8 @@ namespace WelvoDex
         /// </summary>
         public static void CheckFile()
         {
-            string codeBase = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            codeBase = codeBase.Remove(0, 6);
-            string NomeFile = codeBase + "\\WelvoDex.code";
+            string codeBase = AppContext.BaseDirectory;
+            string NomeFile = Path.Combine(codeBase, "WelvoDex.code");
             if (File.Exists(NomeFile) == false)
             {
 
@@ -504,9 +500,8 @@ namespace WelvoDex
         public static string GetCode()
         {
             string codice = "";
-            string codeBase = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            codeBase = codeBase.Remove(0, 6);
-            string NomeFile = codeBase + "\\WelvoDex.code";
+            string codeBase = AppContext.BaseDirectory;
+            string NomeFile = Path.Combine(codeBase, "WelvoDex.code");
             if (File.Exists(NomeFile) == true)
             {
                 StreamReader FO;

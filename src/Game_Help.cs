@@ -66,8 +66,8 @@ namespace WelvoDex
             // The popup leaves a margin of one twentieth on each side. On an 800x600 screen that
             // is 40 by 30, so the popup is 720x540.
             int lx = ws/20; int ly = hs/20;
-            spriteBatch.Draw(popup_big, new Rectangle(lx, ly, ws - 2*lx, hs - 2*ly), new Color(255, 255, 255, Trasp));
-            spriteBatch.Draw(MYHelp, new Vector2(lx+30, ly+40), new Color(255, 255, 255, Trasp));
+            spriteBatch.Draw(popup_big, new Rectangle(lx, ly, ws - 2*lx, hs - 2*ly), new Color(255, 255, 255, (int)Trasp));
+            spriteBatch.Draw(MYHelp, new Vector2(lx+30, ly+40), new Color(255, 255, 255, (int)Trasp));
             spriteBatch.DrawString(fontLT, "Help", new Vector2(lx + 20, ly + 10), Color.White);
 
             MoS.DrawMouse(spriteBatch);

@@ -76,7 +76,7 @@ namespace WelvoDex
             int W1 = this.ws / 20;
             int H1 = this.hs / 20;
 
-            spriteBatch.Draw(popup_big, new Rectangle(W1, H1, (this.ws - (W1 * 2)), (this.hs - (H1 * 2))), new Color(255, 255, 255, Trasp));
+            spriteBatch.Draw(popup_big, new Rectangle(W1, H1, (this.ws - (W1 * 2)), (this.hs - (H1 * 2))), new Color(255, 255, 255, (int)Trasp));
 
             spriteBatch.DrawString(this.fontLT, "Write the user name", new Vector2(W1 + 20, H1 + 10), Color.White);
 
@@ -101,7 +101,7 @@ namespace WelvoDex
                         {
                             T = 255;
                         }
-                        spriteBatch.Draw(Button, new Rectangle(X + (d * 40), Y + (c * 40), 39, 39), new Color(255, 255, 255, T));
+                        spriteBatch.Draw(Button, new Rectangle(X + (d * 40), Y + (c * 40), 39, 39), new Color(255, 255, 255, (int)T));
                     }
                     a = (char)(a + 1);
                 }

@@ -51,7 +51,7 @@ namespace WelvoDex
             // to x and y.
             int x = (this.ws - this.popup_LT.Width) / 2;
             int y = (this.hs - this.popup_LT.Height) / 2;
-            this.spriteBatch.Draw(this.popup_LT, new Vector2(x, y), new Color(255, 255, 255, this.Trasp));
+            this.spriteBatch.Draw(this.popup_LT, new Vector2(x, y), new Color(255, 255, 255, (int)this.Trasp));
             this.spriteBatch.DrawString(this.fontLT, "Options", new Vector2(x + 20, y + 10), Color.White);
             this.spriteBatch.Draw(this.Tasto, new Rectangle(x + 40, y + 90, this.Tasto.Width, this.Tasto.Height), new Color(255, 255, 255, 255));
             this.spriteBatch.Draw(this.Tasto, new Rectangle(x + 40, y + 180, this.Tasto.Width, this.Tasto.Height), new Color(255, 255, 255, 255));

@@ -79,8 +79,8 @@ namespace WelvoDex
             int yy = (hs / 2) - (Popup_LT.Height / 2);
             if (modalita == "Win")
             {
-                spriteBatch.Draw(Popup_LT, new Rectangle(xx, yy, ws - (xx * 2), hs - (yy * 2)), new Color(255, 255, 255, Trasp));
-                spriteBatch.Draw(NewRecord, new Vector2(xx + 180, yy + 5), new Color(255, 255, 255, Trasp));
+                spriteBatch.Draw(Popup_LT, new Rectangle(xx, yy, ws - (xx * 2), hs - (yy * 2)), new Color(255, 255, 255, (int)Trasp));
+                spriteBatch.Draw(NewRecord, new Vector2(xx + 180, yy + 5), new Color(255, 255, 255, (int)Trasp));
                 spriteBatch.DrawString(fontLT, "New Record", new Vector2(xx + 10, yy + 10), Color.White);
                 
                 // The black copy, 3 pixels down and right, is a drop shadow under the yellow
@@ -90,12 +90,12 @@ namespace WelvoDex
             }
             else
             {
-                spriteBatch.Draw(Popup_LT, new Rectangle(xx, yy, ws - (xx * 2), hs - (yy * 2)), new Color(255, 255, 255, Trasp));
+                spriteBatch.Draw(Popup_LT, new Rectangle(xx, yy, ws - (xx * 2), hs - (yy * 2)), new Color(255, 255, 255, (int)Trasp));
                 // The shadow copies sit 2 pixels off the yellow text and fade with the same alpha.
-                spriteBatch.DrawString(fontBig, "GAME", new Vector2((ws / 2) - (Popup_LT.Width / 2) + 82, yy + 62), new Color(0, 0, 0, Trasp));
-                spriteBatch.DrawString(fontBig, "OVER", new Vector2((ws / 2) - (Popup_LT.Width / 2) + 82, yy + 152), new Color(0, 0, 0, Trasp));
-                spriteBatch.DrawString(fontBig, "GAME", new Vector2((ws / 2) - (Popup_LT.Width / 2) + 80, yy + 60), new Color(255, 255, 0, Trasp));
-                spriteBatch.DrawString(fontBig, "OVER", new Vector2((ws / 2) - (Popup_LT.Width / 2) + 80, yy + 150), new Color(255, 255, 0, Trasp));
+                spriteBatch.DrawString(fontBig, "GAME", new Vector2((ws / 2) - (Popup_LT.Width / 2) + 82, yy + 62), new Color(0, 0, 0, (int)Trasp));
+                spriteBatch.DrawString(fontBig, "OVER", new Vector2((ws / 2) - (Popup_LT.Width / 2) + 82, yy + 152), new Color(0, 0, 0, (int)Trasp));
+                spriteBatch.DrawString(fontBig, "GAME", new Vector2((ws / 2) - (Popup_LT.Width / 2) + 80, yy + 60), new Color(255, 255, 0, (int)Trasp));
+                spriteBatch.DrawString(fontBig, "OVER", new Vector2((ws / 2) - (Popup_LT.Width / 2) + 80, yy + 150), new Color(255, 255, 0, (int)Trasp));
             }
             MoS.DrawMouse(spriteBatch);
 

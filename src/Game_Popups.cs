@@ -47,7 +47,7 @@ namespace WelvoDex
             this.spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             int x = (base.GraphicsDevice.PresentationParameters.BackBufferWidth - this.Popup_LT.Width) / 2;
             int y = (base.GraphicsDevice.PresentationParameters.BackBufferHeight - this.Popup_LT.Height) / 2;
-            this.spriteBatch.Draw(this.Popup_LT, new Vector2(x, y), new Color(255, 255, 255, this.Trasp));
+            this.spriteBatch.Draw(this.Popup_LT, new Vector2(x, y), new Color(255, 255, 255, (int)this.Trasp));
             this.spriteBatch.DrawString(this.fontLT, "Exit Game?", new Vector2(x + 10, y + 10), Color.White);
             // The button under the cursor is drawn fully opaque. The other stays at alpha 150 as a
             // hover cue.
@@ -63,8 +63,8 @@ namespace WelvoDex
             }
             // Tasti_menu is a sheet of 150x75 cells. The top cell is "Yes" and the one at y = 75
             // is "No", both scaled to 140x70.
-            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 20, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 0, 150, 75)), new Color(255, 255, 255, a));
-            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 220, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 75, 150, 75)), new Color(255, 255, 255, b));
+            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 20, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 0, 150, 75)), new Color(255, 255, 255, (int)a));
+            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 220, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 75, 150, 75)), new Color(255, 255, 255, (int)b));
             this.MoS.DrawMouse(this.spriteBatch);
             this.spriteBatch.End();
             base.Draw(gameTime);
@@ -146,7 +146,7 @@ namespace WelvoDex
             this.spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             int x = (base.GraphicsDevice.PresentationParameters.BackBufferWidth - this.Popup_LT.Width) / 2;
             int y = (base.GraphicsDevice.PresentationParameters.BackBufferHeight - this.Popup_LT.Height) / 2;
-            this.spriteBatch.Draw(this.Popup_LT, new Vector2(x, y), new Color(255, 255, 255, this.Trasp));
+            this.spriteBatch.Draw(this.Popup_LT, new Vector2(x, y), new Color(255, 255, 255, (int)this.Trasp));
             this.spriteBatch.DrawString(this.fontLT, "Game in pause", new Vector2(x + 20, y + 10), Color.White);
             this.spriteBatch.DrawString(this.fontLT, "Return to main menu?", new Vector2(x + 20, y + 60), Color.White);
             byte a = 150;
@@ -161,8 +161,8 @@ namespace WelvoDex
             }
             // Sheet cells are 150x75: the top is "Yes" and the lower is "No". Each is scaled to
             // 140x70 and dimmed to 150 alpha unless hovered.
-            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 20, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 0, 150, 75)), new Color(255, 255, 255, a));
-            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 220, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 75, 150, 75)), new Color(255, 255, 255, b));
+            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 20, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 0, 150, 75)), new Color(255, 255, 255, (int)a));
+            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 220, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 75, 150, 75)), new Color(255, 255, 255, (int)b));
             this.MoS.DrawMouse(this.spriteBatch);
             this.spriteBatch.End();
             base.Draw(gameTime);

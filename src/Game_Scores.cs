@@ -80,7 +80,7 @@ namespace WelvoDex
             // use the same numbers so clicks line up with the drawing.
             ba = ws / 20;
             bs = hs / 20;
-            spriteBatch.Draw(popup_big, new Rectangle(ba, bs, ws - (ba * 2), hs - (bs * 2)), new Color(255, 255, 255, Trasp));
+            spriteBatch.Draw(popup_big, new Rectangle(ba, bs, ws - (ba * 2), hs - (bs * 2)), new Color(255, 255, 255, (int)Trasp));
             spriteBatch.DrawString(fontLT, "High Scores", new Vector2(ba +20 , bs + 10), Color.White);
             
             spriteBatch.Draw(Button, new Rectangle(ba + 20 , bs + 60, 80, 40), status == "ALL" ? Color.Yellow :Color.White);
@@ -105,11 +105,9 @@ namespace WelvoDex
         /// </summary>
         private void DrawScores()
         {
-            string codeBase = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            // CodeBase is a file URI, so cutting the first 6 characters removes the "file:\"
-            // prefix that GetDirectoryName leaves, and what remains is a plain local path.
-            codeBase = codeBase.Remove(0, 6);
-            codeBase = codeBase + "\\Scores.ini";
+            string codeBase = AppContext.BaseDirectory;
+            // Scores.ini sits next to the executable.
+            codeBase = Path.Combine(codeBase, "Scores.ini");
             if (File.Exists(codeBase))
             {
                 StreamReader SR1 = new StreamReader(codeBase);
@@ -187,15 +185,15 @@ namespace WelvoDex
         {
             spriteBatch.DrawString(fontLT, testo, 
                 new Vector2(pos.X + 2, pos.Y + 2),
-                new Color(0, 0, 0, trasparente));
-            spriteBatch.DrawString(fontLT, testo, pos, new Color(255, 255, 255, trasparente));
+                new Color(0, 0, 0, (int)trasparente));
+            spriteBatch.DrawString(fontLT, testo, pos, new Color(255, 255, 255, (int)trasparente));
         }
         private void ScriviTestoSC(string testo, Vector2 pos, byte trasparente)
         {
             spriteBatch.DrawString(fontSc, testo,
                 new Vector2(pos.X + 2, pos.Y + 2),
-                new Color(0, 0, 0, trasparente));
-            spriteBatch.DrawString(fontSc, testo, pos, new Color(255, 255, 0, trasparente));
+                new Color(0, 0, 0, (int)trasparente));
+            spriteBatch.DrawString(fontSc, testo, pos, new Color(255, 255, 0, (int)trasparente));
         }
 
         public override void Update(GameTime gameTime)

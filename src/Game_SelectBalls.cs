@@ -87,7 +87,7 @@ namespace WelvoDex
 
             // Drawn at a fixed alpha of 240; unlike the other screens this one has no fade, and
             // Update takes input immediately.
-            spriteBatch.Draw(Popup_Big, new Rectangle(W1, H1, (this.ws - (W1 * 2)), (this.hs - (H1 * 2))), new Color(255, 255, 255, (byte)(240)));
+            spriteBatch.Draw(Popup_Big, new Rectangle(W1, H1, (this.ws - (W1 * 2)), (this.hs - (H1 * 2))), new Color(255, 255, 255, (int)(byte)(240)));
             
             spriteBatch.DrawString(this.fontLT, "Select Balls", new Vector2(W1 + 20, H1 + 10), Color.White);
 
@@ -100,14 +100,14 @@ namespace WelvoDex
                 Y = (H1 * 5) + (c * (H1 * 3));
                 
                 //*** -
-                spriteBatch.Draw(Tasto, new Rectangle(X, Y, 50,50), new Color(255, 255, 255, this.trasp[c]));
-                spriteBatch.DrawString(this.fontLT, "-", new Vector2(X + 20, Y + 3), new Color(255, 255, 0, this.trasp[c]));
+                spriteBatch.Draw(Tasto, new Rectangle(X, Y, 50,50), new Color(255, 255, 255, (int)this.trasp[c]));
+                spriteBatch.DrawString(this.fontLT, "-", new Vector2(X + 20, Y + 3), new Color(255, 255, 0, (int)this.trasp[c]));
 
                 //*** +
-                spriteBatch.Draw(Tasto, new Rectangle(X + 110, Y, 50, 50), new Color(255, 255, 255, this.trasp[c]));
-                spriteBatch.DrawString(this.fontLT, "+", new Vector2(X + 130, Y + 3), new Color(255, 255, 0, this.trasp[c]));
+                spriteBatch.Draw(Tasto, new Rectangle(X + 110, Y, 50, 50), new Color(255, 255, 255, (int)this.trasp[c]));
+                spriteBatch.DrawString(this.fontLT, "+", new Vector2(X + 130, Y + 3), new Color(255, 255, 0, (int)this.trasp[c]));
 
-                spriteBatch.DrawString(this.fontLT, " " + this.px[c], new Vector2(X + 55, Y + 3), new Color(255, 255, 0, this.trasp[c]));
+                spriteBatch.DrawString(this.fontLT, " " + this.px[c], new Vector2(X + 55, Y + 3), new Color(255, 255, 0, (int)this.trasp[c]));
 
                 // The colour index c+1 picks the 42-pixel column in the ball sheet; the row comes
                 // from GetSpritePalla.
@@ -121,8 +121,8 @@ namespace WelvoDex
             byte T = 180;
             if (GalveTro.isInside(this.MoS.X1, this.MoS.Y1, 500, 500, 180, 50))
                 T = 255;
-            spriteBatch.Draw(Tasto, new Rectangle(500, 500, 180, 50), new Color(255, 255, 255, T));
-            spriteBatch.DrawString(this.fontLT, "Start Game", new Vector2(515, 505), new Color(255, 255, 0, T));
+            spriteBatch.Draw(Tasto, new Rectangle(500, 500, 180, 50), new Color(255, 255, 255, (int)T));
+            spriteBatch.DrawString(this.fontLT, "Start Game", new Vector2(515, 505), new Color(255, 255, 0, (int)T));
 
             if (this.Enabled)
                 this.MoS.DrawMouse(this.spriteBatch);

@@ -63,7 +63,7 @@ namespace WelvoDex
             int W1 = this.ws / 20;
             int H1 = this.hs / 20;
 
-            spriteBatch.Draw(Popup_Big, new Rectangle(W1, H1, (this.ws - (W1 * 2)), (this.hs - (H1 * 2))), new Color(255, 255, 255, Trasp));
+            spriteBatch.Draw(Popup_Big, new Rectangle(W1, H1, (this.ws - (W1 * 2)), (this.hs - (H1 * 2))), new Color(255, 255, 255, (int)Trasp));
 
             spriteBatch.DrawString(this.fontLT, "Select User", new Vector2(W1 + 20, H1 + 10), Color.White);
 
@@ -75,8 +75,8 @@ namespace WelvoDex
                 // gives Y = 150, 240, 330, 420. Update must use the same formula so the hit areas
                 // match the drawing.
                 Y = (H1 * 5) + (c * (H1 * 3));
-                spriteBatch.Draw(Tasto, new Rectangle(X, Y, this.Tasto.Width, this.Tasto.Height), new Color(255, 255, 255, this.trasp[c]));
-                spriteBatch.DrawString(this.fontLT, GameSettings.Utenti[c].Name, new Vector2(X + 10, Y + 8), new Color(255, 255, 0, this.trasp[c]));
+                spriteBatch.Draw(Tasto, new Rectangle(X, Y, this.Tasto.Width, this.Tasto.Height), new Color(255, 255, 255, (int)this.trasp[c]));
+                spriteBatch.DrawString(this.fontLT, GameSettings.Utenti[c].Name, new Vector2(X + 10, Y + 8), new Color(255, 255, 0, (int)this.trasp[c]));
             }
 
 

@@ -123,14 +123,14 @@ namespace WelvoDex
             
             
             spriteBatch.Draw(Back, new Rectangle(0, 0, ws, hs), new Color(255, 255, 255, 255));
-            spriteBatch.DrawString(fontLT, "User:"+GameSettings.Name(), new Vector2(5, 5), new Color(255, 255, 0, Trasp));
+            spriteBatch.DrawString(fontLT, "User:"+GameSettings.Name(), new Vector2(5, 5), new Color(255, 255, 0, (int)Trasp));
             
             for (int ri = 0; ri <= 8; ri++)
             {
                 // Each world's strip is a 42 px high band of Mappa, taken from y=ri*42, so rows
                 // 0..8 use y 0..377.
-                spriteBatch.Draw(Mappa, new Vector2(0, 60 + (ri * 55)), new Rectangle(0, ri * 42, Mappa.Width, 42), new Color(255, 255, 255, Trasp));
-                spriteBatch.DrawString(fontLT, "World:" + (ri+1), new Vector2(5,  62 + (ri * 55)), new Color(255, 255, 0, Trasp));
+                spriteBatch.Draw(Mappa, new Vector2(0, 60 + (ri * 55)), new Rectangle(0, ri * 42, Mappa.Width, 42), new Color(255, 255, 255, (int)Trasp));
+                spriteBatch.DrawString(fontLT, "World:" + (ri+1), new Vector2(5,  62 + (ri * 55)), new Color(255, 255, 0, (int)Trasp));
             }
             // Sprite 0 from an 84 px wide sheet of 42 px cells, which gives the rectangle
             // (0,0,42,42).

@@ -66,7 +66,7 @@ namespace WelvoDex
 
             water = G_Content.Load<Effect>(@"content/fx/water");
             this.spriteBatch = new SpriteBatch(this.GraphicsDevice);
-            mainTarget = new RenderTarget2D(GraphicsDevice, ws, hs, 1, SurfaceFormat.Color);
+            mainTarget = new RenderTarget2D(GraphicsDevice, ws, hs, false, SurfaceFormat.Color, DepthFormat.None);
         }
 
         public void Reset()
@@ -95,7 +95,7 @@ namespace WelvoDex
 
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
-            spriteBatch.Draw(back, Vector2.Zero, new Color(255, 255, 255, Trasp));
+            spriteBatch.Draw(back, Vector2.Zero, new Color(255, 255, 255, (int)Trasp));
             spriteBatch.DrawString(fontBig, "CONGRATULATIONS!!", new Vector2(20, 20), Color.White);
 
             foreach (Fuoco x in Pazzi)
@@ -256,7 +256,7 @@ namespace WelvoDex
 
                 // Next(1,255) never returns 255, so each channel stays between 1 and 254. Alpha
                 // 200 makes rockets a little see-through, while sparks use full alpha.
-                c1 = new Color((byte)rr.Next(1, 255), (byte)rr.Next(1, 255), (byte)rr.Next(1, 255), 200);
+                c1 = new Color((byte)rr.Next(1, 255), (byte)rr.Next(1, 255), (byte)rr.Next(1, 255), (byte)200);
             }
 
             public void ImpostaChildren(int x1, int y1, Random rr, Color x, int cild)
@@ -273,7 +273,7 @@ namespace WelvoDex
 
                 if (children < 0) { children = 0; }
 
-                c1 = new Color(x.R, x.G, x.B, 255);
+                c1 = new Color(x.R, x.G, x.B, (byte)255);
             }
 
 
