@@ -53,7 +53,7 @@ namespace WelvoDex
             this.MenuX.Add(new PezziMenu(X, Y, WM, HM-2, "EASY MODE", GSX._049_PlaySingleeasy));
             this.MenuX.Add(new PezziMenu(X, Y + HM, WM, HM - 2, "EASY MODE HACKER", GSX._049_PlayHacker));
             this.MenuX.Add(new PezziMenu(X, Y + (HM * 2), WM, HM - 2, "RANDOM MODE", GSX._049_PlaySingle));
-            this.MenuX.Add(new PezziMenu(X, Y + (HM * 3), WM, HM - 2, "STORY MODE", GSX._030_SelectUser));
+            this.MenuX.Add(new PezziMenu(X, Y + (HM * 3), WM, HM - 2, "STORY MODE", GSX._049_PlayStory));
             this.MenuX.Add(new PezziMenu(X, Y + (HM * 4), WM, HM - 2, "OPTIONS", GSX._021_MenuOptions));
             this.MenuX.Add(new PezziMenu(X, Y + (HM * 5), WM, HM - 2, "HELP", GSX._023_MenuHelp));
             this.MenuX.Add(new PezziMenu(X, Y + (HM * 6), WM, HM - 2, "HIGH SCORES", GSX._022_MenuScores));
@@ -92,8 +92,8 @@ namespace WelvoDex
             // Only the background, logo and buttons fade in; the demo text and version line are
             // drawn at full opacity from the first frame.
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
-            spriteBatch.Draw(this.Back_Menu, new Rectangle(0, 0, this.ws, this.hs), new Color(255, 255, 255, this.trasp));
-            spriteBatch.Draw(this.Logo, new Rectangle((this.ws / 4), 20, (this.ws / 2), (this.hs / 5)), new Color(255, 255, 255, this.trasp));
+            spriteBatch.Draw(this.Back_Menu, new Rectangle(0, 0, this.ws, this.hs), new Color(255, 255, 255, (int)this.trasp));
+            spriteBatch.Draw(this.Logo, new Rectangle((this.ws / 4), 20, (this.ws / 2), (this.hs / 5)), new Color(255, 255, 255, (int)this.trasp));
 
             // Rises in steps of 5 from 0 and stops at 250, which is reached exactly, so a byte
             // never wraps.
@@ -111,13 +111,13 @@ namespace WelvoDex
                     P.Trasp = this.trasp;
 
                 if (!disabilitato)
-                    spriteBatch.Draw(this.Button, new Rectangle(P.X, P.Y, P.W1, P.H1), new Color(255, 255, 255, P.Trasp));
+                    spriteBatch.Draw(this.Button, new Rectangle(P.X, P.Y, P.W1, P.H1), new Color(255, 255, 255, (int)P.Trasp));
                 else
-                    spriteBatch.Draw(this.Button, new Rectangle(P.X, P.Y, P.W1, P.H1), new Color(100, 100, 100, P.Trasp));
+                    spriteBatch.Draw(this.Button, new Rectangle(P.X, P.Y, P.W1, P.H1), new Color(100, 100, 100, (int)P.Trasp));
                 // Text is drawn twice, black offset by 2 pixels, then white, to give a drop
                 // shadow.
-                spriteBatch.DrawString(this.fontLT, P.Testo, new Vector2(P.X + 12, P.Y + 7), new Color(0, 0, 0, P.Trasp));
-                spriteBatch.DrawString(this.fontLT, P.Testo, new Vector2(P.X + 10, P.Y + 5), new Color(255, 255, 255, P.Trasp));
+                spriteBatch.DrawString(this.fontLT, P.Testo, new Vector2(P.X + 12, P.Y + 7), new Color(0, 0, 0, (int)P.Trasp));
+                spriteBatch.DrawString(this.fontLT, P.Testo, new Vector2(P.X + 10, P.Y + 5), new Color(255, 255, 255, (int)P.Trasp));
                 c++;
             }
             if (GalveTro.IsADemo)
@@ -178,6 +178,9 @@ namespace WelvoDex
                         tr = 170;
                         if (GalveTro.isInside(this.MoS.X1, this.MoS.Y1, P.X, P.Y, P.W1, P.H1))
                         {
+                            // The effect sounds as the cursor comes onto the entry.
+                            if (P.Trasp != 245 && GameSettings.MYEffects)
+                                this.HoverMenu.Play();
                             tr = 245;
                         }
                         P.Trasp = tr;
