@@ -237,10 +237,12 @@ namespace WelvoDex
                     }
                 }
             }
-            foreach (ArrayVolante v in this.Volanti)
-            {
-                spriteBatch.Draw(this.Balls, new Rectangle((int)v.Pos.X, (int)v.Pos.Y, (int)v.size.X, (int)v.size.Y), GalveTro.GetSprite(v.Type - 1, this.Balls.Width, Lato), new Color(255, 255, 255, (int)v.trasp));
-            }
+            // Removed balls fly only while play runs, so they are drawn only then.
+            if (this.Enabled)
+                foreach (ArrayVolante v in this.Volanti)
+                {
+                    spriteBatch.Draw(this.Balls, new Rectangle((int)v.Pos.X, (int)v.Pos.Y, (int)v.size.X, (int)v.size.Y), GalveTro.GetSprite(v.Type - 1, this.Balls.Width, Lato), new Color(255, 255, 255, (int)v.trasp));
+                }
 
             if (this.Enabled)
                 this.MoS.DrawMouse(this.spriteBatch);
