@@ -29,6 +29,7 @@ namespace WelvoDex
         Game_MouseSettings MoS = new Game_MouseSettings();
         ArrayList MenuX = new ArrayList();
         public GSX MenuSelezionato = GSX._020_MenuMain;
+        PezziMenu sopra = null;
 
         #region *** OPERAZIONI DI VISUALIZZAZIONE MENU *** 
         public Game_Menu(Game game)
@@ -173,14 +174,17 @@ namespace WelvoDex
                     // Hover handling runs only while the button is not pressed: the entry under
                     // the cursor gets 245, all others 170.
                     byte tr = 170;
+                    PezziMenu prima = this.sopra;
+                    this.sopra = null;
                     foreach (PezziMenu P in this.MenuX)
                     {
                         tr = 170;
                         if (GalveTro.isInside(this.MoS.X1, this.MoS.Y1, P.X, P.Y, P.W1, P.H1))
                         {
                             // The effect sounds as the cursor comes onto the entry.
-                            if (P.Trasp != 245 && GameSettings.MYEffects)
+                            if (P != prima && GameSettings.MYEffects)
                                 this.HoverMenu.Play();
+                            this.sopra = P;
                             tr = 245;
                         }
                         P.Trasp = tr;
