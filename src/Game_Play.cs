@@ -138,13 +138,13 @@ namespace WelvoDex
                 return;
             for (int cc = 0; cc < Colonne; cc++)
             {
-                for (int rr = 0; rr < Righe; rr++)
+                for (int r2 = 0; r2 < Righe; r2++)
                 {
-                    Griglia g = this.Tavolo[cc, rr];
+                    Griglia g = this.Tavolo[cc, r2];
                     if (g.Check)
                     {
                         ArrayVolante v = new ArrayVolante();
-                        v.Pos = new Vector2(OffX + (cc * Lato), OffY + (rr * Lato));
+                        v.Pos = new Vector2(OffX + (cc * Lato), OffY + (r2 * Lato));
                         v.Type = g.Value;
                         this.Volanti.Add(v);
                         g.Value = 0;
@@ -237,15 +237,13 @@ namespace WelvoDex
                     }
                 }
             }
-            // Removed balls fly only while play runs, so they are drawn only then.
+            // Removed balls fly only while play runs, so they are drawn only then, like the cursor.
             if (this.Enabled)
+            {
                 foreach (ArrayVolante v in this.Volanti)
-                {
                     spriteBatch.Draw(this.Balls, new Rectangle((int)v.Pos.X, (int)v.Pos.Y, (int)v.size.X, (int)v.size.Y), GalveTro.GetSprite(v.Type - 1, this.Balls.Width, Lato), new Color(255, 255, 255, (int)v.trasp));
-                }
-
-            if (this.Enabled)
                 this.MoS.DrawMouse(this.spriteBatch);
+            }
 
             spriteBatch.End();
             base.Draw(gameTime);
