@@ -18,6 +18,7 @@ namespace WelvoDex.Tests
     {
         public readonly Game_000_Zero Game;
         readonly object piattaforma;
+        readonly MethodInfo eventi;
 
         public Gioco()
         {
@@ -29,6 +30,7 @@ namespace WelvoDex.Tests
             // One update and one draw a frame, however long the frame takes.
             Game.IsFixedTimeStep = false;
             piattaforma = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+            eventi = piattaforma.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
         }
 
         public static string Percorso(string nome)
@@ -53,7 +55,7 @@ namespace WelvoDex.Tests
         {
             for (int i = 0; i < n; i++)
             {
-                piattaforma.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(piattaforma, null);
+                eventi.Invoke(piattaforma, null);
                 Game.RunOneFrame();
             }
         }
