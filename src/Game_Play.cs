@@ -249,6 +249,16 @@ namespace WelvoDex
             base.Draw(gameTime);
         }
 
+        /// <summary>
+        /// The mouse is read as play stops and starts again, so that a button still down from the
+        /// click that resumed it counts as held, not as a new click on the board.
+        /// </summary>
+        protected override void OnEnabledChanged(object sender, EventArgs args)
+        {
+            this.MoS.CheckButtons(Mouse.GetState());
+            base.OnEnabledChanged(sender, args);
+        }
+
         public override void Update(GameTime gameTime)
         {
             this.MoS.CheckButtons(Mouse.GetState());

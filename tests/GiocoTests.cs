@@ -333,13 +333,26 @@ namespace WelvoDex.Tests
             g.Gioca(GSX._049_PlaySingle, "ANNA");
             Game_Pause pausa = g.Campo<Game_Pause>("GPause");
 
-            g.Tasto("Escape");
-            Assert.True(pausa.Visible);
-            Assert.False(g.Play.Enabled);
-            pausa.Risposta = "No";
-            g.Frames(2);
-            Assert.False(pausa.Visible);
-            Assert.True(g.Play.Enabled);
+            // A group of two under the No button and one under the close box: the click that
+            // resumes play does not reach the board, a later one does.
+            g.Play.Tavolo[11, 7].Value = g.Play.Tavolo[12, 7].Value = 1;
+            g.Play.Tavolo[13, 2].Value = g.Play.Tavolo[13, 3].Value = 2;
+            Griglia[] tavolo = g.Play.Tavolo.Cast<Griglia>().ToArray();
+            int[] prima = tavolo.Select(c => c.Value).ToArray();
+            foreach (int[] punto in new[] { new[] { 490, 385 }, new[] { 575, 172 } })
+            {
+                g.Tasto("Escape");
+                Assert.True(pausa.Visible);
+                Assert.False(g.Play.Enabled);
+                g.Frames(25);
+                g.Clic(punto[0], punto[1]);
+                Assert.False(pausa.Visible);
+                Assert.True(g.Play.Enabled);
+                Assert.Equal(0, g.Play.Punti);
+                Assert.Equal(prima, tavolo.Select(c => c.Value));
+            }
+            g.Clic(490, 385);
+            Assert.True(g.Play.Punti >= 2);
 
             g.Tasto("Escape");
             pausa.Risposta = "Yes";
