@@ -14,7 +14,6 @@ namespace WelvoDex
     /// </summary>
     public class Game_Play : Microsoft.Xna.Framework.DrawableGameComponent
     {
-        int ws = 0, hs = 0;
         SpriteBatch spriteBatch;
         ContentManager G_Content = null;
         Texture2D Balls;
@@ -60,8 +59,6 @@ namespace WelvoDex
 
         protected override void LoadContent()
         {
-            this.ws = this.GraphicsDevice.PresentationParameters.BackBufferWidth;
-            this.hs = this.GraphicsDevice.PresentationParameters.BackBufferHeight;
             this.MoS.Mouse = this.G_Content.Load<Texture2D>(@"content\_000_Common\Cursor");
             this.fontLT = G_Content.Load<SpriteFont>(@"content\Fonts\fontLT");
             this.Balls = this.G_Content.Load<Texture2D>(@"content\_005_Play\Balls");
