@@ -288,7 +288,8 @@ namespace WelvoDex
 
             Scores S1 = new Scores();
             S1.Punti = Punti;
-            S1.Username = username;
+            // '|' separates the fields, so a name that holds one is written with a space there.
+            S1.Username = username.Replace('|', ' ');
             S1.Data = DateTime.Now.ToShortDateString();
             S1.Modalita = modalita;
             S1.World = world;
@@ -298,7 +299,7 @@ namespace WelvoDex
 
             if (File.Exists(codeBase))
             {
-                StreamReader fileScore = new StreamReader(codeBase);
+                using StreamReader fileScore = new StreamReader(codeBase);
 
 
                 while (fileScore.EndOfStream == false)
@@ -306,9 +307,10 @@ namespace WelvoDex
                     string linea = fileScore.ReadLine();
                     string[] pp;
                     pp = linea.Split('|');
+                    // A line without '|', an empty one among them, holds no points: it is skipped
+                    // and left out when the file is written again.
+                    if (pp.Length < 2) continue;
                     Scores S2 = new Scores();
-                    // Field 1 has to be a number, because a line without '|' fails here before the
-                    // length checks run.
                     S2.Punti = Convert.ToDouble(pp[1]);
                     if (pp.Length > 1)
                     {

@@ -52,6 +52,14 @@ namespace WelvoDex.Tests
             Assert.Equal("PIA", righe[0].Split('|')[0]);
             Assert.EndsWith("|Random|X|X", righe[3]);
             Assert.StartsWith("LUCA|50|", righe[3]);
+
+            // A name holding the separator, then an empty line and a line without one.
+            Assert.True(GameSettings.AddScore(400, "A|B", "Random", "1", "X"));
+            File.AppendAllText(Gioco.Percorso("Scores.ini"), Environment.NewLine + "ANNA" + Environment.NewLine);
+            Assert.False(GameSettings.AddScore(10, "LUCA", "Random", "1", "X"));
+            righe = File.ReadAllLines(Gioco.Percorso("Scores.ini"));
+            Assert.Equal(6, righe.Length);
+            Assert.StartsWith("A B|400|", righe[0]);
         }
 
         [Fact]
