@@ -110,7 +110,7 @@ namespace WelvoDex
             codeBase = Path.Combine(codeBase, "Scores.ini");
             if (File.Exists(codeBase))
             {
-                StreamReader SR1 = new StreamReader(codeBase);
+                using StreamReader SR1 = new StreamReader(codeBase);
                 int y1 = 150;
                 while (SR1.EndOfStream == false)
                 {
@@ -123,8 +123,9 @@ namespace WelvoDex
                     if (inserisci)
                     {
                         // Points are left-padded with zeros to 7 digits so the right-aligned
-                        // column stays even, for example "450" becomes "0000450".
-                        string testo1 = pp[1];
+                        // column stays even, for example "450" becomes "0000450". A line with no
+                        // '|' has no points, and only its name is drawn.
+                        string testo1 = pp.Length > 1 ? pp[1] : "";
                         while(testo1.Length<7) testo1="0"+testo1;
                         string testo2 = pp[0];
                         if (testo2.Length > 10)

@@ -236,6 +236,8 @@ namespace WelvoDex.Tests
         public void High_scores_filter_by_mode()
         {
             g.AlMenu();
+            // An empty line and a line without '|' are drawn past.
+            File.WriteAllLines(Gioco.Percorso("Scores.ini"), new[] { "ANNA|120|16/12/2026|Easy|1|X", "", "BO" });
             g.Menu.MenuSelezionato = GSX._022_MenuScores;
             g.Frames(30);
             Game_Scores punti = g.Campo<Game_Scores>("GScores");
