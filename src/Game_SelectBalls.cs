@@ -37,8 +37,7 @@ namespace WelvoDex
         public int uscire = 0;
         
         /// <summary>
-        /// Recomputed in every Draw; Update reads the value from the last drawn frame to cap the +
-        /// button.
+        /// Recomputed in every Draw and raised by each + in Update, which caps the + button with it.
         /// </summary>
         int totale = 247;
         byte[] trasp = new byte[4];
@@ -91,7 +90,7 @@ namespace WelvoDex
             
             spriteBatch.DrawString(this.fontLT, "Select Balls", new Vector2(W1 + 20, H1 + 10), Color.White);
 
-            // Rebuilt from px here, so this sum is the only source of the total.
+            // Rebuilt from px here; Update raises it with each +.
             this.totale = 0;
             for (int c = 0; c < 4; c++)
             {
@@ -186,10 +185,13 @@ namespace WelvoDex
                         if (GalveTro.isInside(this.MoS.X1, this.MoS.Y1, X, Y, 50, 50) && this.px[c] > 0) 
                             this.px[c]--;
 
-                        // Checks the total from the last Draw, so the cap holds one frame late; at
-                        // 247 the + button does nothing.
+                        // The total goes up with each +, so the cap holds even when several Updates
+                        // run between Draws; at 247 the + button does nothing.
                         if (GalveTro.isInside(this.MoS.X1, this.MoS.Y1, X + 110, Y, 50, 50) && this.totale < 247) 
+                        {
                             this.px[c]++;
+                            this.totale++;
+                        }
                         
                     }
                 }
