@@ -90,8 +90,8 @@ namespace WelvoDex
             // Whatever is drawn to mainTarget is first shown whole, then its lower half (y 300 to
             // 600, width 800) is drawn again through the water effect. The rectangles are fixed
             // for an 800x600 back buffer.
-            this.GraphicsDevice.Clear(Color.Black);
             this.GraphicsDevice.SetRenderTarget(0, mainTarget);
+            this.GraphicsDevice.Clear(Color.Black);
 
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
