@@ -110,7 +110,7 @@ namespace WelvoDex
                 pendingSceltaDrive = true;
                 resultLoad = Guide.BeginShowStorageDeviceSelector(PlayerIndex.One, null, null);
             }
-            else if (resultLoad.IsCompleted)
+            else if (resultLoad != null && resultLoad.IsCompleted)
             {
                 storageDevice = Guide.EndShowStorageDeviceSelector(resultLoad);
             }
@@ -153,8 +153,6 @@ namespace WelvoDex
         }
         private static void SaveXbox(string filex)
         {
-                pendingSceltaDrive = true;
-
 
                 if (storageDevice != null && storageDevice.IsConnected)
                 {
@@ -193,7 +191,7 @@ namespace WelvoDex
                     pendingSceltaDrive = true;
                     resultLoad = Guide.BeginShowStorageDeviceSelector(PlayerIndex.One, null, null);
                 }
-                else if (resultLoad.IsCompleted)
+                else if (resultLoad != null && resultLoad.IsCompleted)
                 {
                     storageDevice = Guide.EndShowStorageDeviceSelector(resultLoad);
                 }
