@@ -310,10 +310,7 @@ namespace WelvoDex
                     if (pp.Length < 2) continue;
                     Scores S2 = new Scores();
                     S2.Punti = Convert.ToDouble(pp[1]);
-                    if (pp.Length > 1)
-                    {
-                        S2.Username = pp[0];
-                    }
+                    S2.Username = pp[0];
                     if (pp.Length > 2)
                     {
                         S2.Data = pp[2];
