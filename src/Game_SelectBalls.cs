@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
@@ -37,7 +38,7 @@ namespace WelvoDex
         public int uscire = 0;
         
         /// <summary>
-        /// Recomputed in every Draw and raised by each + in Update, which caps the + button with it.
+        /// Recomputed in every Draw for the Total Balls line.
         /// </summary>
         int totale = 247;
         byte[] trasp = new byte[4];
@@ -90,7 +91,7 @@ namespace WelvoDex
             
             spriteBatch.DrawString(this.fontLT, "Select Balls", new Vector2(W1 + 20, H1 + 10), Color.White);
 
-            // Rebuilt from px here; Update raises it with each +.
+            // Rebuilt from px here.
             this.totale = 0;
             for (int c = 0; c < 4; c++)
             {
@@ -185,13 +186,10 @@ namespace WelvoDex
                         if (GalveTro.isInside(this.MoS.X1, this.MoS.Y1, X, Y, 50, 50) && this.px[c] > 0) 
                             this.px[c]--;
 
-                        // The total goes up with each +, so the cap holds even when several Updates
-                        // run between Draws; at 247 the + button does nothing.
-                        if (GalveTro.isInside(this.MoS.X1, this.MoS.Y1, X + 110, Y, 50, 50) && this.totale < 247) 
-                        {
+                        // The total is summed from px here, so the cap holds even when several
+                        // Updates run between Draws; at 247 the + button does nothing.
+                        if (GalveTro.isInside(this.MoS.X1, this.MoS.Y1, X + 110, Y, 50, 50) && this.px.Sum() < 247) 
                             this.px[c]++;
-                            this.totale++;
-                        }
                         
                     }
                 }
