@@ -14,7 +14,7 @@ namespace WelvoDex
     {
         int ws = 0, hs = 0;
         SpriteBatch spriteBatch;
-        ContentManager osQ_Content = null;
+        ContentManager G_Content = null;
         Texture2D popup_big, Button,MYlet;
 
         SpriteFont fontLT;
@@ -49,7 +49,7 @@ namespace WelvoDex
 
         public override void Initialize()
         {
-            this.osQ_Content = new ContentManager(Game.Services);
+            this.G_Content = new ContentManager(Game.Services);
             base.Initialize();
         }
 
@@ -57,12 +57,12 @@ namespace WelvoDex
         {
             this.ws = this.GraphicsDevice.PresentationParameters.BackBufferWidth;
             this.hs = this.GraphicsDevice.PresentationParameters.BackBufferHeight;
-            this.MoS.Mouse = this.osQ_Content.Load<Texture2D>(@"content\_000_Common\Cursor");
-            this.popup_big = this.osQ_Content.Load<Texture2D>(@"content\_000_Common\PopupBig");
-            this.Button = this.osQ_Content.Load<Texture2D>(@"content\_000_Common\Button");
-            this.MYlet = this.osQ_Content.Load<Texture2D>(@"content\_002_Menu\_002_NewUser\SelectLetters");
+            this.MoS.Mouse = this.G_Content.Load<Texture2D>(@"content\_000_Common\Cursor");
+            this.popup_big = this.G_Content.Load<Texture2D>(@"content\_000_Common\PopupBig");
+            this.Button = this.G_Content.Load<Texture2D>(@"content\_000_Common\Button");
+            this.MYlet = this.G_Content.Load<Texture2D>(@"content\_002_Menu\_002_NewUser\SelectLetters");
             
-            this.fontLT = osQ_Content.Load<SpriteFont>(@"content\Fonts\fontLT");
+            this.fontLT = G_Content.Load<SpriteFont>(@"content\Fonts\fontLT");
 
             this.spriteBatch = new SpriteBatch(this.GraphicsDevice);
         }

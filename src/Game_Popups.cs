@@ -17,7 +17,7 @@ namespace WelvoDex
         /// multiple of 10 no higher than 240, or the byte wraps and the popup never accepts input.
         /// </summary>
         public byte Trasp;
-        private ContentManager osQ_Content;
+        private ContentManager G_Content;
         private string risposta = "";
         public Texture2D Popup_LT;
         public Texture2D Tasti_menu;
@@ -31,15 +31,15 @@ namespace WelvoDex
         public Game_Exit(Game game) : base(game) { }
         public override void Initialize()
         {
-            this.osQ_Content = new ContentManager(this.Game.Services);
+            this.G_Content = new ContentManager(this.Game.Services);
             base.Initialize();
         }
         protected override void LoadContent()
         {
-            this.MoS.Mouse = this.osQ_Content.Load<Texture2D>("content\\_000_Common\\Cursor");
-            this.fontLT = this.osQ_Content.Load<SpriteFont>("content\\Fonts\\fontLT");
-            this.Popup_LT = this.osQ_Content.Load<Texture2D>("content\\_000_Common\\PopupLT");
-            this.Tasti_menu = this.osQ_Content.Load<Texture2D>("content\\_000_Common\\Buttons");
+            this.MoS.Mouse = this.G_Content.Load<Texture2D>("content\\_000_Common\\Cursor");
+            this.fontLT = this.G_Content.Load<SpriteFont>("content\\Fonts\\fontLT");
+            this.Popup_LT = this.G_Content.Load<Texture2D>("content\\_000_Common\\PopupLT");
+            this.Tasti_menu = this.G_Content.Load<Texture2D>("content\\_000_Common\\Buttons");
             this.spriteBatch = new SpriteBatch(base.GraphicsDevice);
         }
         public override void Draw(GameTime gameTime)
@@ -116,7 +116,7 @@ namespace WelvoDex
         /// skipped and the byte wraps.
         /// </summary>
         public byte Trasp;
-        private ContentManager osQ_Content;
+        private ContentManager G_Content;
         private string risposta = "";
         public Texture2D Popup_LT;
         public Texture2D Tasti_menu;
@@ -130,15 +130,15 @@ namespace WelvoDex
         public Game_Pause(Game game) : base(game) { }
         public override void Initialize()
         {
-            this.osQ_Content = new ContentManager(this.Game.Services);
+            this.G_Content = new ContentManager(this.Game.Services);
             base.Initialize();
         }
         protected override void LoadContent()
         {
-            this.MoS.Mouse = this.osQ_Content.Load<Texture2D>("content\\_000_Common\\Cursor");
-            this.fontLT = this.osQ_Content.Load<SpriteFont>("content\\Fonts\\fontLT");
-            this.Popup_LT = this.osQ_Content.Load<Texture2D>("content\\_000_Common\\popuplt");
-            this.Tasti_menu = this.osQ_Content.Load<Texture2D>("content\\_000_Common\\Buttons");
+            this.MoS.Mouse = this.G_Content.Load<Texture2D>("content\\_000_Common\\Cursor");
+            this.fontLT = this.G_Content.Load<SpriteFont>("content\\Fonts\\fontLT");
+            this.Popup_LT = this.G_Content.Load<Texture2D>("content\\_000_Common\\popuplt");
+            this.Tasti_menu = this.G_Content.Load<Texture2D>("content\\_000_Common\\Buttons");
             this.spriteBatch = new SpriteBatch(base.GraphicsDevice);
         }
         public override void Draw(GameTime gameTime)

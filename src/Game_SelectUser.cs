@@ -14,7 +14,7 @@ namespace WelvoDex
 
         int ws = 0, hs = 0;
         SpriteBatch spriteBatch;
-        ContentManager osQ_Content = null;
+        ContentManager G_Content = null;
         Texture2D Popup_Big, Tasto;
 
         SpriteFont fontLT;
@@ -32,7 +32,7 @@ namespace WelvoDex
 
         public override void Initialize()
         {
-            this.osQ_Content = new ContentManager(Game.Services);
+            this.G_Content = new ContentManager(Game.Services);
             GameSettings.Load();
             base.Initialize();
         }
@@ -41,11 +41,11 @@ namespace WelvoDex
         {
             this.ws = this.GraphicsDevice.PresentationParameters.BackBufferWidth;
             this.hs = this.GraphicsDevice.PresentationParameters.BackBufferHeight;
-            this.MoS.Mouse = this.osQ_Content.Load<Texture2D>(@"content\_000_Common\Cursor");
-            this.fontLT = osQ_Content.Load<SpriteFont>(@"content\Fonts\fontLT");
+            this.MoS.Mouse = this.G_Content.Load<Texture2D>(@"content\_000_Common\Cursor");
+            this.fontLT = G_Content.Load<SpriteFont>(@"content\Fonts\fontLT");
 
-            this.Popup_Big = this.osQ_Content.Load<Texture2D>(@"content\_000_Common\Popupbig");
-            this.Tasto = this.osQ_Content.Load<Texture2D>(@"content\_000_Common\Button");
+            this.Popup_Big = this.G_Content.Load<Texture2D>(@"content\_000_Common\Popupbig");
+            this.Tasto = this.G_Content.Load<Texture2D>(@"content\_000_Common\Button");
 
             this.spriteBatch = new SpriteBatch(this.GraphicsDevice);
         }
