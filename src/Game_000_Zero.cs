@@ -272,7 +272,7 @@ namespace WelvoDex
             spriteBatch = new SpriteBatch(GraphicsDevice);
             // The cursor texture must load before the first Update, since MoS is used every frame.
             MoS.Mouse = this.Content.Load<Texture2D>("_000_Common\\Cursor");
-            Song music = this.Content.Load<Song>("_001_Start\\\\Music");
+            Song music = this.Content.Load<Song>("_001_Start\\Music");
             if (GameSettings.MYMusic) MediaPlayer.Play(music);
             Status_Game = GSX._010_Start;
             GIntro.Enabled = true;

@@ -49,7 +49,7 @@ namespace WelvoDex
 
             fontLT = G_Content.Load<SpriteFont>(@"content/Fonts/fontLT");
 
-            popup_big = G_Content.Load<Texture2D>(@"content/_000_Common/popupbig");
+            popup_big = G_Content.Load<Texture2D>(@"content/_000_Common/PopupBig");
             MYHelp = G_Content.Load<Texture2D>(@"content/_002_Menu/_023_MenuHelp/help");
 
             this.spriteBatch = new SpriteBatch(this.GraphicsDevice);

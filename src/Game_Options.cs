@@ -40,7 +40,7 @@ namespace WelvoDex
             this.hs = this.GraphicsDevice.PresentationParameters.BackBufferHeight;
             this.MoS.Mouse = this.G_Content.Load<Texture2D>("content\\_000_Common\\Cursor");
             this.fontLT = this.G_Content.Load<SpriteFont>("content\\Fonts\\fontLT");
-            this.popup_LT = this.G_Content.Load<Texture2D>("content\\_000_Common\\popuplt");
+            this.popup_LT = this.G_Content.Load<Texture2D>("content\\_000_Common\\PopupLT");
             this.Tasto = this.G_Content.Load<Texture2D>("content\\_000_Common\\Button");
             this.spriteBatch = new SpriteBatch(base.GraphicsDevice);
         }

@@ -63,7 +63,7 @@ namespace WelvoDex
             fontLT = G_Content.Load<SpriteFont>(@"content\Fonts\fontLT");
             fontBig = G_Content.Load<SpriteFont>(@"content\Fonts\fontBig");
 
-            Popup_LT = G_Content.Load<Texture2D>(@"content\_000_Common\Popuplt");
+            Popup_LT = G_Content.Load<Texture2D>(@"content\_000_Common\PopupLT");
             NewRecord = G_Content.Load<Texture2D>(@"content\_005_Play\Lost\New Record");
 
             spriteBatch = new SpriteBatch(GraphicsDevice);

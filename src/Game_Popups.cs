@@ -137,7 +137,7 @@ namespace WelvoDex
         {
             this.MoS.Mouse = this.G_Content.Load<Texture2D>("content\\_000_Common\\Cursor");
             this.fontLT = this.G_Content.Load<SpriteFont>("content\\Fonts\\fontLT");
-            this.Popup_LT = this.G_Content.Load<Texture2D>("content\\_000_Common\\popuplt");
+            this.Popup_LT = this.G_Content.Load<Texture2D>("content\\_000_Common\\PopupLT");
             this.Tasti_menu = this.G_Content.Load<Texture2D>("content\\_000_Common\\Buttons");
             this.spriteBatch = new SpriteBatch(base.GraphicsDevice);
         }

@@ -58,8 +58,8 @@ namespace WelvoDex
             MoS.Mouse = G_Content.Load<Texture2D>("content\\_000_Common\\Cursor");
             fontLT = G_Content.Load<SpriteFont>("content\\Fonts\\fontLT");
             fontSc = G_Content.Load<SpriteFont>("content\\Fonts\\FontScore");
-            popup_big = G_Content.Load<Texture2D>("content\\_000_Common\\popupbig");
-            Button = G_Content.Load<Texture2D>("content\\_000_Common\\button");
+            popup_big = G_Content.Load<Texture2D>("content\\_000_Common\\PopupBig");
+            Button = G_Content.Load<Texture2D>("content\\_000_Common\\Button");
 
             //create spritebatch
             spriteBatch = new SpriteBatch(GraphicsDevice);

@@ -44,7 +44,7 @@ namespace WelvoDex
             this.MoS.Mouse = this.G_Content.Load<Texture2D>(@"content\_000_Common\Cursor");
             this.fontLT = G_Content.Load<SpriteFont>(@"content\Fonts\fontLT");
 
-            this.Popup_Big = this.G_Content.Load<Texture2D>(@"content\_000_Common\Popupbig");
+            this.Popup_Big = this.G_Content.Load<Texture2D>(@"content\_000_Common\PopupBig");
             this.Tasto = this.G_Content.Load<Texture2D>(@"content\_000_Common\Button");
 
             this.spriteBatch = new SpriteBatch(this.GraphicsDevice);

@@ -58,8 +58,8 @@ namespace WelvoDex
 
             MoS.Mouse = this.G_Content.Load<Texture2D>(@"content/_000_Common/Cursor");
             Button = G_Content.Load<Texture2D>(@"content/_000_Common/Button");
-            fontBig = G_Content.Load<SpriteFont>(@"content/Fonts/fontbig");
-            fontlt = G_Content.Load<SpriteFont>(@"content/Fonts/fontlt");
+            fontBig = G_Content.Load<SpriteFont>(@"content/Fonts/fontBig");
+            fontlt = G_Content.Load<SpriteFont>(@"content/Fonts/fontLT");
             
             back = G_Content.Load<Texture2D>(@"content/_005_Play/win/back");            
             fire = G_Content.Load<Texture2D>(@"content/_005_Play/win/fire");
