@@ -252,22 +252,11 @@ namespace WelvoDex
         }
         private static string getValue(XmlTextReader xmlX)
         {
-            try
-            {
-                string valReturn = "";
-                valReturn = xmlX.Value;
-                return valReturn;
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            return xmlX.Value;
         }
         public static bool AddScore(double Punti, string username, string modalita, string world, string level)
         {
-            bool retValue = false;
-            retValue = AddScorePC(Punti, username, modalita, world, level);
-            return retValue;
+            return AddScorePC(Punti, username, modalita, world, level);
         }
 
         /// <summary>
@@ -451,15 +440,12 @@ namespace WelvoDex
         /// Square cells laid out in rows. For example, sprite 5 on a 168 px sheet with 42 px cells
         /// has 4 per row, which gives column 1, row 1, and the rectangle (42,42,42,42).
         /// </summary>
-        public static Rectangle GetSprite(int spriteNumner, int widthImage, int WidthSprite)
+        public static Rectangle GetSprite(int spriteNumber, int widthImage, int WidthSprite)
         {
             int sprPerWidth = widthImage / WidthSprite;
-            int PosY = 0;
-            int PosX = 0;
-            PosY = spriteNumner / sprPerWidth;
-            PosX = spriteNumner % sprPerWidth;
-            Rectangle returnRec = new Rectangle(PosX * WidthSprite, PosY * WidthSprite, WidthSprite, WidthSprite);
-            return returnRec;
+            int PosY = spriteNumber / sprPerWidth;
+            int PosX = spriteNumber % sprPerWidth;
+            return new Rectangle(PosX * WidthSprite, PosY * WidthSprite, WidthSprite, WidthSprite);
         }
         /// <summary>
         /// Creates WelvoDex.code the first time only, filled with 10 random characters. Next(0,33)

@@ -41,7 +41,7 @@ namespace WelvoDex
             this.spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             // Only the 800x600 area of the background is used, stretched to fill the whole back
             // buffer.
-            this.spriteBatch.Draw(this.Back_Inizio, new Rectangle(0, 0, this.ws, this.hs), new Rectangle?(new Rectangle(0, 0, 800, 600)), new Color(255, 255, 255, (int)this.Trasp));
+            this.spriteBatch.Draw(this.Back_Inizio, new Rectangle(0, 0, this.ws, this.hs), new Rectangle(0, 0, 800, 600), new Color(255, 255, 255, (int)this.Trasp));
             // The logo spans the width with a 50-pixel margin on each side and takes a third of
             // the screen height.
             this.spriteBatch.Draw(this.Logo, new Rectangle(50, 50, this.ws - 100, this.hs / 3), new Color(255, 255, 255, (int)this.TraspLogo));

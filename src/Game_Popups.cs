@@ -63,8 +63,8 @@ namespace WelvoDex
             }
             // Tasti_menu is a sheet of 150x75 cells. The top cell is "Yes" and the one at y = 75
             // is "No", both scaled to 140x70.
-            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 20, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 0, 150, 75)), new Color(255, 255, 255, (int)a));
-            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 220, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 75, 150, 75)), new Color(255, 255, 255, (int)b));
+            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 20, y + 200, 140, 70), new Rectangle(0, 0, 150, 75), new Color(255, 255, 255, (int)a));
+            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 220, y + 200, 140, 70), new Rectangle(0, 75, 150, 75), new Color(255, 255, 255, (int)b));
             this.MoS.DrawMouse(this.spriteBatch);
             this.spriteBatch.End();
             base.Draw(gameTime);
@@ -161,8 +161,8 @@ namespace WelvoDex
             }
             // Sheet cells are 150x75: the top is "Yes" and the lower is "No". Each is scaled to
             // 140x70 and dimmed to 150 alpha unless hovered.
-            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 20, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 0, 150, 75)), new Color(255, 255, 255, (int)a));
-            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 220, y + 200, 140, 70), new Rectangle?(new Rectangle(0, 75, 150, 75)), new Color(255, 255, 255, (int)b));
+            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 20, y + 200, 140, 70), new Rectangle(0, 0, 150, 75), new Color(255, 255, 255, (int)a));
+            this.spriteBatch.Draw(this.Tasti_menu, new Rectangle(x + 220, y + 200, 140, 70), new Rectangle(0, 75, 150, 75), new Color(255, 255, 255, (int)b));
             this.MoS.DrawMouse(this.spriteBatch);
             this.spriteBatch.End();
             base.Draw(gameTime);

@@ -87,7 +87,7 @@ namespace WelvoDex
 
             // Drawn at a fixed alpha of 240; unlike the other screens this one has no fade, and
             // Update takes input immediately.
-            spriteBatch.Draw(Popup_Big, new Rectangle(W1, H1, (this.ws - (W1 * 2)), (this.hs - (H1 * 2))), new Color(255, 255, 255, (int)(byte)(240)));
+            spriteBatch.Draw(Popup_Big, new Rectangle(W1, H1, (this.ws - (W1 * 2)), (this.hs - (H1 * 2))), new Color(255, 255, 255, 240));
             
             spriteBatch.DrawString(this.fontLT, "Select Balls", new Vector2(W1 + 20, H1 + 10), Color.White);
 
@@ -140,8 +140,7 @@ namespace WelvoDex
         private Rectangle GetSpritePalla(int sp1, int livello)
         {
             int offX = (sp1 - 1) * 42;
-            Rectangle rct = new Rectangle(offX, (livello-1)*42, 42, 42);
-            return rct;
+            return new Rectangle(offX, (livello-1)*42, 42, 42);
         }
 
         public override void Update(GameTime gameTime)

@@ -244,9 +244,7 @@ namespace WelvoDex
             {
                 // A rocket starts at x between 1 and 799 at y 320 and rises 7 to 9 pixels per
                 // update for 26 to 36 updates.
-                int risultato = rr.Next(1, 800);
-
-                this.Xa = risultato;
+                this.Xa = rr.Next(1, 800);
                 this.Ya = 320;
                 this.dirX = 0;
 
@@ -256,7 +254,7 @@ namespace WelvoDex
 
                 // Next(1,255) never returns 255, so each channel stays between 1 and 254. Alpha
                 // 200 makes rockets a little see-through, while sparks use full alpha.
-                c1 = new Color((byte)rr.Next(1, 255), (byte)rr.Next(1, 255), (byte)rr.Next(1, 255), (byte)200);
+                c1 = new Color(rr.Next(1, 255), rr.Next(1, 255), rr.Next(1, 255), 200);
             }
 
             public void ImpostaChildren(int x1, int y1, Random rr, Color x, int cild)
