@@ -9,7 +9,7 @@ using Xunit;
 namespace WelvoDex.Tests
 {
     /// <summary>
-    /// Each job of the game, stepped through the real Game_000_Zero.
+    /// Each screen and mode of the game, stepped through the real Game_000_Zero.
     /// </summary>
     public class GiocoTests : IDisposable
     {
