@@ -71,12 +71,6 @@ namespace WelvoDex
                   
                 if (File.Exists(saveGamePath))
                 {
-                    StreamReader File1 = new StreamReader(saveGamePath);
-                    string testo = File1.ReadToEnd();
-                    File1.Close();
-                    
-                    
-
                     XmlTextReader temp;
                     temp = new XmlTextReader(saveGamePath);
 
