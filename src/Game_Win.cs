@@ -257,7 +257,7 @@ namespace WelvoDex
                 c1 = new Color(rr.Next(1, 255), rr.Next(1, 255), rr.Next(1, 255), 200);
             }
 
-            public void ImpostaChildren(int x1, int y1, Random rr, Color x, int cild)
+            public void ImpostaChildren(int x1, int y1, Random rr, Color x, int Xchildren)
             {
                 int risultato = rr.Next(1, 12);
                 
@@ -267,7 +267,7 @@ namespace WelvoDex
                 dirX = 6 - rr.Next(1, 12);
                 dirY = (3 - rr.Next(1, 12));
                 live = 20 + rr.Next(1, 12);
-                children = cild;
+                children = Xchildren;
 
                 if (children < 0) { children = 0; }
 
